@@ -21,8 +21,8 @@ public class FireBall_Script : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // The ball spins at 500 degrees per second. Translate works in local space, so the travel
-        // direction turns along with the sprite.
+        // The ball spins at 500 degrees per second. Translate works in world space, so the travel
+        // direction stays put while the sprite turns.
         transform.Rotate(new Vector3(0f, 0f, 500f) * Time.deltaTime);
 
         despawnTimer -= 1f * Time.deltaTime;
@@ -31,16 +31,16 @@ public class FireBall_Script : MonoBehaviour {
             Destroy(gameObject);
         }
         if (randomNumber == 0) {
-            transform.Translate(new Vector3(0f, speed, 0f) * Time.deltaTime);
+            transform.Translate(new Vector3(0f, speed, 0f) * Time.deltaTime, Space.World);
         }
         else if (randomNumber == 1) {
-            transform.Translate(new Vector3(speed, 0f, 0f) * Time.deltaTime);
+            transform.Translate(new Vector3(speed, 0f, 0f) * Time.deltaTime, Space.World);
         }
         else if (randomNumber == 2) {
-            transform.Translate(new Vector3(speed * -1, 0f, 0f) * Time.deltaTime);
+            transform.Translate(new Vector3(speed * -1, 0f, 0f) * Time.deltaTime, Space.World);
         }
         else if (randomNumber == 3) {
-            transform.Translate(new Vector3(0f, speed * -1, 0f) * Time.deltaTime);
+            transform.Translate(new Vector3(0f, speed * -1, 0f) * Time.deltaTime, Space.World);
         }
 	}
 

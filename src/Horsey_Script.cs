@@ -488,16 +488,15 @@ public class Horsey_Script : MonoBehaviour {
 				}
 				customStyle.alignment = TextAnchor.MiddleCenter;
 
-				// Mouse y is flipped to GUI space; touch positions below are used as they come,
-				// unflipped.
+				// Mouse and touch y are flipped to GUI space.
 				Vector2 Position3 = new Vector2 (Input.mousePosition.x, Screen.height - Input.mousePosition.y);
 				if (Input.touchCount > 0) {
 					if (Input.GetTouch (0).phase == TouchPhase.Began) {
-						Position3 = new Vector2 (Input.GetTouch (0).position.x, Input.GetTouch (0).position.y);
+						Position3 = new Vector2 (Input.GetTouch (0).position.x, Screen.height - Input.GetTouch (0).position.y);
 					}
 					// A touch release counts as a click only after the input debounce has elapsed.
 					if (Input.GetTouch (0).phase == TouchPhase.Ended && inputTimer <= 0) {
-						Position3 = new Vector2 (Input.GetTouch (0).position.x, Input.GetTouch (0).position.y);
+						Position3 = new Vector2 (Input.GetTouch (0).position.x, Screen.height - Input.GetTouch (0).position.y);
 						selecting = true;
 						inputTimer = 0.5f;
 					}

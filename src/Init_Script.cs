@@ -5,7 +5,7 @@ public class Init_Script : MonoBehaviour {
     private float timer;
     public GUIStyle customStyle;
     public Color color;
-    private Color colorRate;
+    private Color colorRate = new Color(0, 0, 0, .6F);
 
     private void Update()
     {

@@ -12,6 +12,8 @@ public class MainCamera_Script : MonoBehaviour {
 
     private void Start() 
     {
+        // The full-screen box is drawn on the first GUI pass only.
+        starting = true;
         // Applies the projection once with the top edge not raised.
         ScreenBounds(0);
     }
