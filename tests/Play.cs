@@ -31,9 +31,12 @@ public abstract class Play : IDisposable
 
     protected static void Seconds(float seconds) => Host.Frames((int)MathF.Round(seconds / Host.FrameTime));
 
+    protected static float Gap(Vector3 a, Vector3 b) => MathF.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z));
+
     protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
-    protected static string[] Texts() => Host.Shown.Select(d => d.Text).Where(t => !string.IsNullOrEmpty(t)).ToArray();
+    // The texts on the screen, one a line.
+    protected static string Shown() => string.Join("\n", Host.Shown.Select(d => d.Text).Where(t => !string.IsNullOrEmpty(t)));
 
     protected static void ToMenu()
     {
