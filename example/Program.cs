@@ -6,6 +6,7 @@ using UnityEngine;
 // classic level and back), and prints what the screen shows.
 Scenes.Register();
 Host.Load(Scenes.Splash);
+Console.WriteLine("== " + Host.Scene + " fades out");
 Until(() => Host.Scene == Scenes.Menu);
 Host.Frames(2);
 Console.WriteLine("== " + Host.Scene + " reached");
