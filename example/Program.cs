@@ -30,7 +30,7 @@ Console.WriteLine("== Results screen:");
 foreach (string text in Host.Shown.Select(d => d.Text).Where(t => !string.IsNullOrWhiteSpace(t))) Console.WriteLine("   | " + text.Trim());
 
 Console.WriteLine("== Level Select clicked");
-Host.Mouse(Screen.width / 2, Screen.height / 8);
+Host.Click(Screen.width / 2, Screen.height / 8);
 Until(() => Host.Scene == Scenes.Menu);
 Host.Frames(2);
 Mainmenu_Script menu = GameObject.Find("Main_Camera").GetComponent<Mainmenu_Script>();

@@ -256,7 +256,7 @@ public class LevelTests : Play
         });
         Assert.Contains("Use either the Mouse Click - Space Bar", Shown());
         Host.SetAxis("Horizontal", 1);
-        Host.Mouse(500, 300);
+        Host.Click(500, 300);
         Host.Frame();
         Assert.Contains("Welcome to the tutorial", Shown());
         Host.Press(KeyCode.Space);

@@ -61,7 +61,7 @@ public abstract class Play : IDisposable
     {
         float screenY = Screen.height - (y + height / 2);
         if (touch) Host.Touch(TouchPhase.Ended, x + width / 2, screenY);
-        else Host.Mouse(x + width / 2, screenY);
+        else Host.Click(x + width / 2, screenY);
         Host.Frame();
     }
 

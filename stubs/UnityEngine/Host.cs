@@ -99,12 +99,12 @@ namespace UnityEngine
 
         public static void Press(KeyCode key) => keys.Add(key);
 
-        // The mouse moves to (x, y), in screen pixels from the bottom left; with release, the left
-        // button is released there.
-        public static void Mouse(float x, float y, bool release = true)
+        // The mouse moves to (x, y), in screen pixels from the bottom left, and the left button is
+        // released there.
+        public static void Click(float x, float y)
         {
             mousePosition = new Vector3(x, y, 0);
-            mouseUp = release;
+            mouseUp = true;
         }
 
         public static void Touch(TouchPhase phase, float x, float y) => touches.Add(new Touch { phase = phase, position = new Vector2(x, y) });
