@@ -2,7 +2,6 @@
 // InterstitialAd drive the ad network through the project's client interfaces and hear back
 // through IAdListener; the network here is StandInAdClient.
 using System;
-using System.Collections.Generic;
 using GoogleMobileAds.Common;
 
 namespace GoogleMobileAds.Api
@@ -22,35 +21,24 @@ namespace GoogleMobileAds.Api
         public int Height { get; }
     }
 
+    // The stand-in network serves no targeted ads, so a request carries no targeting.
     public class AdRequest
     {
-        readonly List<string> targeting;
-
-        AdRequest(List<string> targeting) => this.targeting = targeting;
-
         public class Builder
         {
-            readonly List<string> targeting = new List<string>();
+            public Builder AddTestDevice(string deviceId) => this;
 
-            Builder Add(string item)
-            {
-                targeting.Add(item);
-                return this;
-            }
+            public Builder AddKeyword(string keyword) => this;
 
-            public Builder AddTestDevice(string deviceId) => Add("test device " + deviceId);
+            public Builder SetGender(Gender gender) => this;
 
-            public Builder AddKeyword(string keyword) => Add("keyword " + keyword);
+            public Builder SetBirthday(DateTime birthday) => this;
 
-            public Builder SetGender(Gender gender) => Add("gender " + gender);
+            public Builder TagForChildDirectedTreatment(bool tagForChildDirectedTreatment) => this;
 
-            public Builder SetBirthday(DateTime birthday) => Add("birthday " + birthday.ToString("yyyy-MM-dd"));
+            public Builder AddExtra(string key, string value) => this;
 
-            public Builder TagForChildDirectedTreatment(bool tagForChildDirectedTreatment) => Add("child-directed " + tagForChildDirectedTreatment);
-
-            public Builder AddExtra(string key, string value) => Add(key + " " + value);
-
-            public AdRequest Build() => new AdRequest(new List<string>(targeting));
+            public AdRequest Build() => new AdRequest();
         }
     }
 
