@@ -44,9 +44,9 @@ namespace UnityEngine
         public void MovePosition(Vector3 position)
         {
             Vector3 shift = position - transform.position;
+            BoxCollider[] solid = GetComponents<BoxCollider>().Where(own => own.enabled && !own.isTrigger).ToArray();
             List<GameObject> blockers = Physics.Boxes().Where(other => other.gameObject != gameObject && !other.isTrigger
-                && GetComponents<BoxCollider>().Any(own => own.enabled && !own.isTrigger && Physics.Overlap(own, shift, other)))
-                .Select(other => other.gameObject).Distinct().ToList();
+                && solid.Any(own => Physics.Overlap(own, shift, other))).Select(other => other.gameObject).Distinct().ToList();
             if (blockers.Count == 0)
             {
                 transform.position = position;
