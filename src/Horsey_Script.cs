@@ -768,13 +768,13 @@ public class Horsey_Script : MonoBehaviour {
 					}
 					if (horseyScore <= 99 && horseyScore >= 80) {
 						horseyStatus = "AMAZING HORSEY";
-					} else if (horseyScore <= 79 && horseyScore >= 60) {
+					} else if (horseyScore < 80 && horseyScore >= 60) {
 						horseyStatus = "GOOD HORSEY";
-					} else if (horseyScore <= 59 && horseyScore >= 40) {
+					} else if (horseyScore < 60 && horseyScore >= 40) {
 						horseyStatus = "AVERAGE HORSEY";
-					} else if (horseyScore <= 39 && horseyScore >= 20) {
+					} else if (horseyScore < 40 && horseyScore >= 20) {
 						horseyStatus = "BAD HORSEY";
-					} else if (horseyScore <= 19) {
+					} else if (horseyScore < 20) {
 						horseyStatus = "RAGE HORSEY";
 					}
 				}

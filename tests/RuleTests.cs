@@ -18,7 +18,7 @@ public class RuleTests : Play
     [InlineData(2, 0, 10, 10, "PERFECT HORSEY", 100)]
     [InlineData(2, 1, 9, 10, "AMAZING HORSEY", 99)]
     [InlineData(2, 1, 10, 10, "AMAZING HORSEY", 94)]
-    [InlineData(2, 21, 5, 10, "GOOD HORSEY", 79)]
+    [InlineData(2, 0, 25.4f, 10, "GOOD HORSEY", 80)]
     [InlineData(2, 60, 5, 10, "AVERAGE HORSEY", 40)]
     [InlineData(2, 61, 5, 10, "BAD HORSEY", 39)]
     [InlineData(2, 50, 100, 10, "RAGE HORSEY", 0)]
