@@ -66,7 +66,14 @@ public class LevelTests : Play
         Seconds(1.9f);
         Assert.Null(GameObject.Find("Horsey_Apple"));
         Seconds(0.2f);
-        Assert.NotNull(GameObject.Find("Horsey_Apple"));
+        Renderer grown = GameObject.Find("Horsey_Apple").GetComponent<Renderer>();
+        float alpha = grown.material.color.a;
+        Assert.InRange(alpha, 0, 0.2f);
+        Seconds(0.5f);
+        Assert.InRange(grown.material.color.a, alpha + 0.49f, alpha + 0.51f);
+        Seconds(1);
+        Assert.False(grown.GetComponent<spawnerApple_Script>().enabled);
+        Assert.InRange(grown.material.color.a, 1, 1.03f);
     }
 
     [Fact]
@@ -312,23 +319,17 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void SpawnedApplesFadeInAndTheCleanerTakesOnlyGreenApples()
+    public void TheCleanerTakesOnlyGreenApples()
     {
-        spawnerApple_Script spawned = null;
         Host.AddScene(3, "Apples", () =>
         {
-            spawned = Scenes.Thing("Apple", 0, 0, true).AddComponent<spawnerApple_Script>();
             Scenes.Thing("Cleaner", 5, 0, true, 3, 3).AddComponent<AutoDestroy_Script>();
             Scenes.Thing("Green_Apple", 5, 0, true);
             Scenes.Thing("Golden_Apple", 5, 1, true);
         });
         Host.Load("Apples");
         Seconds(0.5f);
-        Assert.InRange(spawned.GetComponent<Renderer>().material.color.a, 0.49f, 0.51f);
         Assert.Null(GameObject.Find("Green_Apple"));
         Assert.NotNull(GameObject.Find("Golden_Apple"));
-        Seconds(0.6f);
-        Assert.False(spawned.enabled);
-        Assert.InRange(spawned.GetComponent<Renderer>().material.color.a, 1, 1.03f);
     }
 }
