@@ -269,6 +269,7 @@ public class Horsey_Script : MonoBehaviour {
 			loadingTheLevel = false;
 			Options_Script options = optionsObject.GetComponent<Options_Script> ();
 			options.newestLevel = false;
+			Time.timeScale = 1;
 			Application.LoadLevel ("Main_Menu");
 		}
 	}

@@ -210,7 +210,9 @@ public class LevelTests : Play
         Click(w / 5.7f, h / 1.8f, w / 1.55f, h / 3);
         Until(() => Host.Scene == Scenes.Menu, 5);
         Host.Frames(2);
+        Assert.Equal(1, Time.timeScale);
         Assert.True(Find<Mainmenu_Script>("Main_Camera").levelSelect);
+        Assert.Equal(4, Regex.Matches(Output.ToString(), "banner shown").Count);
     }
 
     static Horsey_Script Won()

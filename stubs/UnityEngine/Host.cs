@@ -114,7 +114,8 @@ namespace UnityEngine
             for (int i = 0; i < count; i++) Frame();
         }
 
-        // One frame in Unity's order.
+        // One frame in Unity's order. As in Unity, while Time.timeScale is 0 no FixedUpdate runs
+        // and the physics sends no trigger or collision messages.
         public static void Frame()
         {
             frame++;
@@ -123,8 +124,11 @@ namespace UnityEngine
                 script.started = true;
                 Call(script, "Start");
             }
-            Tell("FixedUpdate");
-            Physics.Step();
+            if (timeScale != 0)
+            {
+                Tell("FixedUpdate");
+                Physics.Step();
+            }
             Tell("Update");
             Resume(false);
             Tell("LateUpdate");
