@@ -110,6 +110,13 @@ public class Options_Script : MonoBehaviour {
 
         } else if(terrainType.Equals("Tundra")){
             additiveAmount = 103;                                                                                //  103
+
+            // Tundra scenes 158 to 166 are survival, 167 and above are boss.
+            if(level >= 158 && level <= 166){
+                survival = true;
+            } else if(level >= 167){
+                boss = true;
+            }
         } else if(terrainType.Equals("Challenge")){
             // Challenge scenes 189 to 197 are survival, 198 and above are boss.
             if(level >= 189 && level <= 197){

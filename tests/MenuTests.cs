@@ -49,6 +49,8 @@ public class MenuTests : Play
     [InlineData("", 2, 1)]
     [InlineData("", 101, 1)]
     [InlineData("Tundra", 108, 107)]
+    [InlineData("Tundra", 160, 106)]
+    [InlineData("Tundra", 170, 107)]
     [InlineData("Challenge", 189, 170)]
     [InlineData("Challenge", 198, 170)]
     [InlineData("Fire", 256, 201)]
