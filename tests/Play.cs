@@ -72,11 +72,11 @@ public abstract class Play : IDisposable
         Seconds(2.5f);
     }
 
-    protected static GameObject Prefab(string name, bool trigger = true)
+    protected static GameObject Prefab(string name)
     {
         GameObject prefab = Host.Prefab(name);
         prefab.AddComponent<SpriteRenderer>();
-        prefab.AddComponent<BoxCollider>().isTrigger = trigger;
+        prefab.AddComponent<BoxCollider>().isTrigger = true;
         return prefab;
     }
 }
