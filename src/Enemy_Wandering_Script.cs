@@ -75,8 +75,8 @@ public class Enemy_Wandering_Script : MonoBehaviour {
 			numberArray [6] = 7;
 			numberArray [7] = 8;
 		}
-		// Translate uses the object's local axes by default. Once the cat is turned 180 degrees
-		// about y, its right and left moves run opposite in world space.
+		// Right and left moves run in world space, so they keep their direction once the cat is
+		// turned 180 degrees about y.
 		if (randomNumber == 1 && !following) {    //The if statements are to move the cat in the relative directions.
 			transform.Translate(Vector3.up * Time.deltaTime * speed);
 			Up = true;
@@ -102,7 +102,7 @@ public class Enemy_Wandering_Script : MonoBehaviour {
 			numberArray [3] = 5;
 			numberArray [4] = 6;
 		} else if (randomNumber == 3 && !following) {
-			transform.Translate(Vector3.right * Time.deltaTime * speed);
+			transform.Translate(Vector3.right * Time.deltaTime * speed, Space.World);
 			Right = true;
 			Down = false;
 			Left = false;
@@ -114,7 +114,7 @@ public class Enemy_Wandering_Script : MonoBehaviour {
 			numberArray [3] = 6;
 			numberArray [4] = 8;
 		} else if (randomNumber == 4 && !following) {
-			transform.Translate(Vector3.left * Time.deltaTime * speed);
+			transform.Translate(Vector3.left * Time.deltaTime * speed, Space.World);
 			Left = true;
 			Right = false;
 			Down = false;
@@ -129,7 +129,7 @@ public class Enemy_Wandering_Script : MonoBehaviour {
 			// A diagonal moves the full speed along each axis, so its true speed is about 1.41
 			// times speed. For example, speed 2 gives about 2.83 units per second.
 			transform.Translate(Vector3.up * Time.deltaTime * speed);
-			transform.Translate(Vector3.right * Time.deltaTime * speed);
+			transform.Translate(Vector3.right * Time.deltaTime * speed, Space.World);
 			Right = true;
 			Up = true;
 			Down = false;
@@ -141,7 +141,7 @@ public class Enemy_Wandering_Script : MonoBehaviour {
 		}
 		else if (randomNumber == 6 && !following) {
 			transform.Translate(Vector3.up * Time.deltaTime * speed);
-			transform.Translate(Vector3.left * Time.deltaTime * speed);
+			transform.Translate(Vector3.left * Time.deltaTime * speed, Space.World);
 			Left = true;
 			Up = true;
 			Down = false;
@@ -153,7 +153,7 @@ public class Enemy_Wandering_Script : MonoBehaviour {
 		}
 		else if (randomNumber == 7 && !following) {
 			transform.Translate(Vector3.down * Time.deltaTime * speed);
-			transform.Translate(Vector3.right * Time.deltaTime * speed);
+			transform.Translate(Vector3.right * Time.deltaTime * speed, Space.World);
 			Right = true;
 			Down = true;
 			Up = false;
@@ -165,7 +165,7 @@ public class Enemy_Wandering_Script : MonoBehaviour {
 		}
 		else if (randomNumber == 8 && !following) {
 			transform.Translate(Vector3.down * Time.deltaTime * speed);
-			transform.Translate(Vector3.left * Time.deltaTime * speed);
+			transform.Translate(Vector3.left * Time.deltaTime * speed, Space.World);
 			Left = true;
 			Down = true;
 			Up = false;
@@ -219,9 +219,9 @@ public class Enemy_Wandering_Script : MonoBehaviour {
 			// 0.5 push instead of 0.1.
 			if (Left) {
 				if (gameObject.name != "Boss") {
-					transform.Translate (0.1f, 0, 0);    //Move back into map.
+					transform.Translate (0.1f, 0, 0, Space.World);    //Move back into map.
 				} else {
-					transform.Translate(0.5f,0,0);     //Move back into map since boss is bigger.
+					transform.Translate(0.5f,0,0,Space.World);     //Move back into map since boss is bigger.
 				}
 				if (transform.eulerAngles.y != 0) {    //If the cat is turned around.
 					transform.rotation = Quaternion.identity;  //If the cat is turned around, turn him back around.
@@ -229,9 +229,9 @@ public class Enemy_Wandering_Script : MonoBehaviour {
 			}
 			if (Right) {
 				if (gameObject.name != "Boss") {
-					transform.Translate (-0.1f, 0, 0);     //Move back into map.
+					transform.Translate (-0.1f, 0, 0, Space.World);     //Move back into map.
 				} else {
-					transform.Translate(-0.5f,0,0);     //Move back into map since boss is bigger.
+					transform.Translate(-0.5f,0,0,Space.World);     //Move back into map since boss is bigger.
 				}
 				if (transform.eulerAngles.y == 0) {      //If the cat isn't turned around.
 					transform.rotation = Quaternion.Euler(0,180,0);     //Turn the cat around so it's facing the right way.

@@ -185,7 +185,7 @@ public class Horsey_Script : MonoBehaviour {
 			// Touch steering works like a virtual joystick: the offset between the finger and the
 			// joystick centre, converted to world units, gives the direction.
 			if (Input.touchCount > 0) {
-				if (!onIce || (moveDirection.x <= 0 && moveDirection.y <= 0)) {
+				if (!onIce || (moveDirection.x == 0 && moveDirection.y == 0)) {
 					float percentageX = 0;
 					float percentageY = 0;
 					Moving = true;
@@ -812,7 +812,9 @@ public class Horsey_Script : MonoBehaviour {
 	/// </summary>
 	void reduceTime () {
 		if (!timeTrial) {
-			horseyTime -= 5;
+			if (!survival && !boss) {
+				horseyTime -= 5;
+			}
 		} else {
 			if (!survival && !boss) {
 				horseyTime -= 5;

@@ -24,13 +24,15 @@ public class LevelTests : Play
         Assert.Equal(2, PlayerPrefs.GetInt("levelMax"));
     }
 
-    [Fact]
-    public void ARedAppleTakesFiveSecondsOffTheTime()
+    [Theory]
+    [InlineData(2, -4.9f, -4.7f)]
+    [InlineData(92, 0.1f, 0.3f)]
+    public void ARedAppleTakesFiveSecondsOffTheTimeButNotOffASurvivalTime(int scene, float from, float to)
     {
-        Horsey_Script horsey = Level(2, () => { Scenes.Camera(); Scenes.Horsey(-4, 0); Scenes.Thing("Horsey_Apple", -2, 0, true); });
+        Horsey_Script horsey = Level(scene, () => { Scenes.Camera(); Scenes.Horsey(-4, 0); Scenes.Thing("Horsey_Apple", -2, 0, true); });
         Host.SetAxis("Horizontal", 1);
         Until(() => GameObject.Find("Horsey_Apple") == null);
-        Assert.InRange(horsey.horseyTime, -4.9f, -4.7f);
+        Assert.InRange(horsey.horseyTime, from, to);
     }
 
     [Fact]
@@ -117,11 +119,15 @@ public class LevelTests : Play
         Assert.InRange(gap - Gap(follower.position, horsey.transform.position), 1.95f, 2.05f);
         Assert.Equal(180, follower.eulerAngles.y, 3);
 
+        // A wall turns the cat round to face back the way it came: right (0) after moving left.
         Vector3 farthest = Vector3.zero;
+        float facing = cat.eulerAngles.y, x = cat.position.x, moved = 0;
         for (int frame = 0; frame < 1000; frame++)
         {
             Host.Frame();
             farthest = new Vector3(Math.Max(farthest.x, Math.Abs(cat.position.x)), Math.Max(farthest.y, Math.Abs(cat.position.y)), 0);
+            if (cat.eulerAngles.y != facing) Assert.True(cat.eulerAngles.y == 0 ? moved < 0 : moved > 0);
+            (facing, moved, x) = (cat.eulerAngles.y, cat.position.x - x, cat.position.x);
         }
         Assert.InRange(farthest.x, 3, 7);
         Assert.InRange(farthest.y, 3, 4);
@@ -185,6 +191,17 @@ public class LevelTests : Play
         Seconds(0.1f);
         Assert.InRange(horsey.transform.position.x, 6.5f, 6.62f);
         Seconds(1);
+        Assert.InRange(horsey.transform.position.y, 3.5f, 3.7f);
+
+        Host.SetAxis("Vertical", 0);
+        Host.SetAxis("Horizontal", -1);
+        Host.Frame();
+        for (int frame = 0; frame < 20; frame++)
+        {
+            Host.Touch(TouchPhase.Moved, 500, 100);
+            Host.Frame();
+        }
+        Assert.InRange(horsey.transform.position.x, 3.8f, 4.2f);
         Assert.InRange(horsey.transform.position.y, 3.5f, 3.7f);
     }
 
