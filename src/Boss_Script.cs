@@ -213,6 +213,10 @@ public class Boss_Script : MonoBehaviour {
 			newApple2.name = "Green_Apple";
 
 			opacity = 0;
+
+			appleTimer = 5;
+
+			starting = false;
 			
 		}
 		else if (timer <= 0 && health > 0 && level != 3){

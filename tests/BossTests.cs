@@ -26,6 +26,8 @@ public class BossTests : Play
             bullet.speed = 1;
             bullet.horsey = horsey.gameObject;
             boss.hellsGate = Host.Prefab("Hells_Gate");
+            boss.appleSpawner = new GameObject("Apple_Spawner");
+            boss.appleSpawner2 = new GameObject("Apple_Spawner_2");
             if (!shooting) boss.timer = 1000;
         });
     }
@@ -55,6 +57,25 @@ public class BossTests : Play
         Results(horsey);
         Assert.Contains("boss level 1\nBOSS DEFEATED", Shown());
         Assert.Equal(100 - 2 * horsey.horseyDeaths, PlayerPrefs.GetFloat("BossScore1"));
+    }
+
+    [Fact]
+    public void TheLevelThreeBossDropsAPairOfFadingApplesAndTheNextPairComesAfterADelay()
+    {
+        Horsey_Script horsey = BossLevel(3, 5);
+        Renderer apple = GameObject.Find("Green_Apple").GetComponent<Renderer>();
+        Assert.InRange(apple.material.color.a, 0, 0.05f);
+        Seconds(1);
+        Assert.InRange(apple.material.color.a, 0.95f, 1.05f);
+
+        horsey.transform.position = apple.transform.position;
+        Host.Frame();
+        horsey.transform.position = new Vector3(-4, 0, 0);
+        Assert.Equal(4, boss.health);
+        Seconds(1.5f);
+        Assert.Null(GameObject.Find("Green_Apple"));
+        Seconds(1);
+        Assert.NotNull(GameObject.Find("Green_Apple"));
     }
 
     [Fact]
