@@ -191,7 +191,7 @@ public class Facebook_Script : MonoBehaviour {
             link: FeedLink,
             linkName: FeedLinkName,
             linkCaption: FeedLinkCaption,
-            linkDescription: "This is a test",
+            linkDescription: FeedLinkDescription,
             picture: FeedPicture,
             mediaSource: FeedMediaSource,
             actionName: FeedActionName,

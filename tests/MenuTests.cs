@@ -84,6 +84,7 @@ public class MenuTests : Play
         Assert.Equal("I just scored 100", facebook.FeedLinkName);
         Assert.True(horsey.enableGUI);
         Assert.Contains("No errors upon sending", Output.ToString());
+        Assert.Contains("saying \"I just scored 100\"", Output.ToString());
     }
 
     [Fact]

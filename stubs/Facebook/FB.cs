@@ -62,6 +62,10 @@ namespace Facebook
         public static void Feed(string toId, string link, string linkName, string linkCaption, string linkDescription, string picture,
             string mediaSource, string actionName, string actionLink, string reference, Dictionary<string, string[]> properties, Action<FBResult> callback)
         {
+            if (IsLoggedIn)
+            {
+                Console.WriteLine("Facebook: feed post \"" + linkName + "\" saying \"" + linkDescription + "\" for " + UserId);
+            }
             Answer("feed post \"" + linkName + "\"", callback);
         }
 
