@@ -58,8 +58,8 @@ public class Horsey_Script : MonoBehaviour {
 	public GameObject LAZER;
 	bool selecting = false;
 	bool mobile = false;
-	float widthStart = Screen.width;
-	float heightStart = Screen.height;
+	float widthStart;
+	float heightStart;
 	public Texture2D joystickBackground;
 	public Texture2D joystickCircle;
 	Vector2 touchPosition = new Vector2(0,0);
@@ -89,6 +89,8 @@ public class Horsey_Script : MonoBehaviour {
 	public string postingErrorString = "";
 
 	void Start () {
+		widthStart = Screen.width;
+		heightStart = Screen.height;
 		raycastObject = Instantiate (Resources.Load ("Cube"), new Vector3 (100, 100, 0), Quaternion.identity) as GameObject;
 		if (PlayerPrefs.GetString ("TimeTrial").Equals ("True")) {
 			timeTrial = true;

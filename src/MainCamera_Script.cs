@@ -8,12 +8,14 @@ public class MainCamera_Script : MonoBehaviour {
 
     public bool updateScreen = false;
     private float orthographicSize = 4.2f;
-    private float aspect = Screen.width / Screen.height;
+    private float aspect;
 
     private void Start() 
     {
         // The full-screen box is drawn on the first GUI pass only.
         starting = true;
+        // The engine allows no screen query in a constructor, so the screen is read here.
+        aspect = Screen.width / Screen.height;
         // Applies the projection once with the top edge not raised.
         ScreenBounds(0);
     }

@@ -118,7 +118,9 @@ public class MenuTests : Play
     public void TheCameraSetsItsProjectionAndDrawsItsBoxOnTheFirstGuiPassOnly()
     {
         Host.AddScene(3, "Camera", () => Scenes.Camera());
+        Host.SetScreen(768, 1024);
         Host.Load("Camera");
+        Host.SetScreen(1024, 768);
         Host.Frame();
         Camera camera = Camera.main;
         Assert.True(camera.orthographic);
