@@ -129,6 +129,11 @@ public class Admob_Script : MonoBehaviour {
 
 		adUnitId = "INSERT_ANDROID_BANNER_AD_UNIT_ID_HERE";
 
+		// A banner only hidden since the last request goes before its replacement is made.
+		if (bannerView != null){
+			bannerView.Destroy();
+		}
+
 		// Create a 320x50 banner at the top of the screen.
 		bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Top);
 		

@@ -352,8 +352,8 @@ public class Boss_Script : MonoBehaviour {
 
 		}
 
-		// Each flag costs exactly one health and turns the sprite red for damageCounter (1 s)
-		// through damageTimer.
+		// Each flag turns the sprite red for damageCounter (1 s) through damageTimer and costs one
+		// health, unless the boss is already defeated.
 		if (takingDamage){
 
 			boss12f();
@@ -364,7 +364,11 @@ public class Boss_Script : MonoBehaviour {
 
 			takingDamage = false;
 
-			health--;
+			if (health != -100){
+
+				health--;
+
+			}
 
 			if (boss2 != null){
 				

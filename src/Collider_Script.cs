@@ -48,7 +48,7 @@ public class Collider_Script : MonoBehaviour {
 					Mainmenu_Script mms = Stay.GetComponent<Collider> ().gameObject.GetComponent<Mainmenu_Script> ();    //We retrieve the mainmenu script object.
 					mms.optionsObject = ignoreObject;    //We pass the options object over for when we return.
 					mms.levelSelect = levelSelect;    //We copy the level select boolean over.
-					if (PlayerPrefs.GetString ("TypeOfTerrain") != string.Empty || PlayerPrefs.GetString ("TypeOfTerrain") != null) {   //If the environment type has been set.
+					if (PlayerPrefs.GetString ("TypeOfTerrain") != string.Empty && PlayerPrefs.GetString ("TypeOfTerrain") != null) {   //If the environment type has been set.
 						mms.setOptionsTerrain ();    //We set the options terrain type in the main menu.
 					}
 					if (mms.levelSelect) {    //If we have level select.

@@ -209,6 +209,8 @@ public class Facebook_Script : MonoBehaviour {
         horsey.enableGUI = true;
         if (result.Error != null) {
             print("Error sending out message to facebook");
+            horsey.postingError = true;
+            horsey.postingErrorString = result.Error.ToString();
         }
         else {
             print("No errors upon sending messagwe");

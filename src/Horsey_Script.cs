@@ -1037,6 +1037,7 @@ public class Horsey_Script : MonoBehaviour {
 		texture.ReadPixels (new Rect (0, 0, width, height), 0, 0);
 		texture.Apply ();
 		byte[] screenshot = texture.EncodeToPNG ();
+		Destroy (texture);
 		string screenshotTitle = "FeedHorsey_Scores.png";
 		WWWForm wwwForm = new WWWForm ();
 		wwwForm.AddBinaryData (screenshotTitle, screenshot);
