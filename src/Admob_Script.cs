@@ -129,7 +129,7 @@ public class Admob_Script : MonoBehaviour {
 
 		adUnitId = "INSERT_ANDROID_BANNER_AD_UNIT_ID_HERE";
 
-		// A banner only hidden since the last request goes before its replacement is made.
+		// The previous banner, if any, is destroyed before its replacement is made.
 		if (bannerView != null){
 			bannerView.Destroy();
 		}
