@@ -24,13 +24,10 @@ public class MainCamera_Script : MonoBehaviour {
     {
         if (starting)
         {
-            if (starting)
-            {
-                GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty);
+            GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty);
 
-                // Clearing the flag limits the full-screen box to one frame.
-                starting = false;
-            }
+            // Clearing the flag limits the full-screen box to one frame.
+            starting = false;
         }
 
     }
