@@ -194,7 +194,7 @@ public class Horsey_Script : MonoBehaviour {
 					if (Input.GetTouch (0).phase == TouchPhase.Moved || Input.GetTouch (0).phase == TouchPhase.Stationary) {
 						// Touch y is flipped to GUI space (origin top-left) to match
 						// touchPosition, which was computed in GUI coordinates in Start.
-						Vector2 Position2 = new Vector2 (Input.GetTouch (0).position.x, Screen.height - Input.GetTouch (0).position.y);
+						Vector2 fingerPosition = new Vector2 (Input.GetTouch (0).position.x, Screen.height - Input.GetTouch (0).position.y);
 						if (Input.GetTouch (0).position.x > touchPosition.x) {
 							if (transform.rotation.eulerAngles.y == 0) {
 								transform.rotation = Quaternion.Euler (0, 180, 0);
@@ -206,7 +206,7 @@ public class Horsey_Script : MonoBehaviour {
 						}
 						Vector3 wantedPosition = Camera.main.ScreenToWorldPoint (new Vector3 (touchPosition.x, touchPosition.y, Camera.main.transform.position.z));
 						wantedPosition.x = wantedPosition.x * 1.0f;
-						Vector3 currentPosition = Camera.main.ScreenToWorldPoint (new Vector3 (Position2.x, Position2.y, Camera.main.transform.position.z));
+						Vector3 currentPosition = Camera.main.ScreenToWorldPoint (new Vector3 (fingerPosition.x, fingerPosition.y, Camera.main.transform.position.z));
 						currentPosition.x = currentPosition.x * 1.0f;
 
 						// Offsets are clamped to [-1, 1] world units, so a finger one unit or more
@@ -474,7 +474,7 @@ public class Horsey_Script : MonoBehaviour {
 					GUI.Box (new Rect (Screen.width / 5.7F, Screen.height / 35f, Screen.width / 1.55f, Screen.height / 6.3f), "" + terrainType + " boss level " + level, customStyle);
 				}
 				GUI.DrawTexture (new Rect (Screen.width / 5.7F, Screen.height / 5.2f, Screen.width / 1.55f, Screen.height / 2.275f), backgroundGUI);
-				customStyle.normal.background = (Texture2D)null;
+				customStyle.normal.background = null;
 
 				customStyle.alignment = TextAnchor.UpperCenter;
 				GUI.Box (new Rect (Screen.width / 4f, Screen.height / 4f, Screen.width / 2f, Screen.height / 2f), horseyStatus, customStyle);
@@ -492,23 +492,23 @@ public class Horsey_Script : MonoBehaviour {
 				customStyle.alignment = TextAnchor.MiddleCenter;
 
 				// Mouse and touch y are flipped to GUI space.
-				Vector2 Position3 = new Vector2 (Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+				Vector2 pointerPosition = new Vector2 (Input.mousePosition.x, Screen.height - Input.mousePosition.y);
 				if (Input.touchCount > 0) {
 					if (Input.GetTouch (0).phase == TouchPhase.Began) {
-						Position3 = new Vector2 (Input.GetTouch (0).position.x, Screen.height - Input.GetTouch (0).position.y);
+						pointerPosition = new Vector2 (Input.GetTouch (0).position.x, Screen.height - Input.GetTouch (0).position.y);
 					}
 					// A touch release counts as a click only after the input debounce has elapsed.
 					if (Input.GetTouch (0).phase == TouchPhase.Ended && inputTimer <= 0) {
-						Position3 = new Vector2 (Input.GetTouch (0).position.x, Screen.height - Input.GetTouch (0).position.y);
+						pointerPosition = new Vector2 (Input.GetTouch (0).position.x, Screen.height - Input.GetTouch (0).position.y);
 						selecting = true;
 						inputTimer = 0.5f;
 					}
 				}
 				Facebook_Script script = GameObject.Find ("Facebook Object").GetComponent<Facebook_Script> ();
-				if (Position3.x >= Screen.width / 500f
-				    && Position3.x <= Screen.width / 500 + Screen.width / 2f
-				    && Position3.y >= Screen.height / 1.6f
-				    && Position3.y <= Screen.height / 1.6f + Screen.height / 6.3f
+				if (pointerPosition.x >= Screen.width / 500f
+				    && pointerPosition.x <= Screen.width / 500 + Screen.width / 2f
+				    && pointerPosition.y >= Screen.height / 1.6f
+				    && pointerPosition.y <= Screen.height / 1.6f + Screen.height / 6.3f
 				    && !script.loggedIn) {
 					
 					customStyle.normal.textColor = Color.red;
@@ -528,7 +528,7 @@ public class Horsey_Script : MonoBehaviour {
 					GUI.Box (new Rect (Screen.width / 500f, Screen.height / 1.6f, Screen.width / 2f, Screen.height / 6.3f), "Sign into Facebook", customStyle);
 				}
 				customStyle.normal.textColor = Color.white;
-				if (Position3.x >= Screen.width / 2 && Position3.x <= Screen.width / 2 + Screen.width / 2 && Position3.y >= Screen.height / 1.6f && Position3.y <= Screen.height / 1.6f + Screen.height / 6.3f) {
+				if (pointerPosition.x >= Screen.width / 2 && pointerPosition.x <= Screen.width / 2 + Screen.width / 2 && pointerPosition.y >= Screen.height / 1.6f && pointerPosition.y <= Screen.height / 1.6f + Screen.height / 6.3f) {
 					customStyle.normal.textColor = Color.red;
 					if (Input.GetMouseButtonUp (0) || selecting) {
 						if (script.loggedIn == true && enableGUI == true) {
@@ -554,10 +554,10 @@ public class Horsey_Script : MonoBehaviour {
 				customStyle.normal.textColor = Color.white;
 
 
-				if (Position3.x >= Screen.width / 5.6f
-					&& Position3.x <= Screen.width / 5.6f + Screen.width / 1.6f
-					&& Position3.y >= Screen.height / 1.25f
-					&& Position3.y <= Screen.height / 1.25 + Screen.height / 6.3f) {
+				if (pointerPosition.x >= Screen.width / 5.6f
+					&& pointerPosition.x <= Screen.width / 5.6f + Screen.width / 1.6f
+					&& pointerPosition.y >= Screen.height / 1.25f
+					&& pointerPosition.y <= Screen.height / 1.25 + Screen.height / 6.3f) {
 					
 					customStyle.normal.textColor = Color.red;
 				} else {
@@ -566,10 +566,10 @@ public class Horsey_Script : MonoBehaviour {
 				GUI.DrawTexture (new Rect (Screen.width / 5.7F, Screen.height / 1.25f, Screen.width / 1.55f, Screen.height / 6.3f), backgroundGUI);
 				GUI.Box (new Rect (Screen.width / 5.7F, Screen.height / 1.25f, Screen.width / 1.55f, Screen.height / 6.3f), "Level Select", customStyle);
 				customStyle.normal.textColor = color;
-				if (Position3.x >= Screen.width / 5.6f
-					&& Position3.x <= Screen.width / 5.6f + Screen.width / 1.6f
-					&& Position3.y >= Screen.height / 1.25f
-					&& Position3.y <= Screen.height / 1.25 + Screen.height / 6.3f) {
+				if (pointerPosition.x >= Screen.width / 5.6f
+					&& pointerPosition.x <= Screen.width / 5.6f + Screen.width / 1.6f
+					&& pointerPosition.y >= Screen.height / 1.25f
+					&& pointerPosition.y <= Screen.height / 1.25 + Screen.height / 6.3f) {
 					
 					if (Input.GetMouseButtonUp (0) || selecting) {
 						if (enableGUI) {
@@ -690,7 +690,7 @@ public class Horsey_Script : MonoBehaviour {
 			// inputTimer is shared with pause debouncing; here it stops one apple from being
 			// counted twice within 0.2 s.
 			if (Enter.GetComponent<Collider> ().name.Substring (0, 3) == "Hor" && End == false && Dead == false && inputTimer <= 0) {
-				Destroy (Enter.GetComponent<Collider> ().GetComponent<Collider> ().gameObject);
+				Destroy (Enter.GetComponent<Collider> ().gameObject);
 				inputTimer = 0.2f;
 				reduceTime ();
 				options.miscSound = true;
