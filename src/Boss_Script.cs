@@ -325,15 +325,15 @@ public class Boss_Script : MonoBehaviour {
 			
 			gameObject.GetComponent<Renderer> ().material.color = new Color(1f, 1f, 1f, opacity);
 
-			Enemy_Wandering_Script esp;
+			Enemy_Wandering_Script wanderingScript;
 
-			esp = gameObject.GetComponent<Enemy_Wandering_Script>();
+			wanderingScript = gameObject.GetComponent<Enemy_Wandering_Script>();
 
 			// Requires an Enemy_Wandering_Script on this object. Its speed moves the boss toward
 			// the rift, and disabling it stops the wandering movement.
-			transform.position = Vector3.MoveTowards(transform.position, newGate.transform.position, esp.speed * Time.deltaTime);
+			transform.position = Vector3.MoveTowards(transform.position, newGate.transform.position, wanderingScript.speed * Time.deltaTime);
 
-			esp.enabled = false;
+			wanderingScript.enabled = false;
 
 
 			// Starting from alpha 1, the fade takes about 1 s. After that, End is set on the horse

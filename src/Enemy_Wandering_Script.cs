@@ -271,16 +271,16 @@ public class Enemy_Wandering_Script : MonoBehaviour {
 			deathTimer += 1 * Time.deltaTime;      //We use this to prevent insta kill.
 			// At 60 frames per second, this takes about 15 frames of continuous overlap.
 			if (deathTimer >= 0.25f) {         //If the cat stays in contact with the player for longer than 0.25 seconds.
-				Horsey_Script horseyCollider = Stay.GetComponent<Collider>().gameObject.GetComponent<Horsey_Script> (); //We retrieve the horsey script object.
+				Horsey_Script horseyScript = Stay.GetComponent<Collider>().gameObject.GetComponent<Horsey_Script> (); //We retrieve the horsey script object.
 				// deathTimer keeps growing while the horse is immune. The kill then lands on the
 				// first frame after immunity ends if contact continues.
-				if (horseyCollider.immunityTime <= 0f && !horseyCollider.End && ! horseyCollider.Dead) {      //If the player has no immunity time left and the player isn't in the process of ending the level. (So the game doesn't bug like that.)
-					horseyCollider.Dead = true;    //We call the function to call the penultimate death animation.
+				if (horseyScript.immunityTime <= 0f && !horseyScript.End && ! horseyScript.Dead) {      //If the player has no immunity time left and the player isn't in the process of ending the level. (So the game doesn't bug like that.)
+					horseyScript.Dead = true;    //We call the function to call the penultimate death animation.
 					deathTimer = 0f;    //We reset the death timer.
-					horseyCollider.Timer = 1f;   //We call the penultimate death animation.
-					horseyCollider.horseyDeaths++;    //We increase the death counter by 1.
-					horseyCollider.Moving = false;    //We stop the player from moving when touching the collider.
-					horseyCollider.GetComponent<SpriteRenderer>().sprite = horseyCollider.standardHorsey;    //We change the sprite back to the sit down sprite.
+					horseyScript.Timer = 1f;   //We call the penultimate death animation.
+					horseyScript.horseyDeaths++;    //We increase the death counter by 1.
+					horseyScript.Moving = false;    //We stop the player from moving when touching the collider.
+					horseyScript.GetComponent<SpriteRenderer>().sprite = horseyScript.standardHorsey;    //We change the sprite back to the sit down sprite.
 				}
 			}
 		}

@@ -80,14 +80,14 @@ public class Freeze_Cat_Script : MonoBehaviour {
 	  //Function to freeze the cat
 	void freezeCat(){
 		gameObject.GetComponent<SpriteRenderer>().sprite = frozenCat;
-		Enemy_Wandering_Script script1 = gameObject.GetComponent<Enemy_Wandering_Script>();
-		script1.enabled = false;
-		Cat_Animation_Script script2 = gameObject.GetComponent<Cat_Animation_Script>();
-		script2.enabled = false;
+		Enemy_Wandering_Script wanderingScript = gameObject.GetComponent<Enemy_Wandering_Script>();
+		wanderingScript.enabled = false;
+		Cat_Animation_Script animationScript = gameObject.GetComponent<Cat_Animation_Script>();
+		animationScript.enabled = false;
 		GetComponent<Collider>().isTrigger = false;
 		// The Wall tag and solid collider make the frozen cat act like an obstacle.
 		gameObject.tag = "Wall";
-		script1.frozen = true;
+		wanderingScript.frozen = true;
 	}
 
 	// Function to control the killing of cat

@@ -228,38 +228,38 @@ public class Options_Script : MonoBehaviour {
     private void optionsCollision()	{
         // A new collider is made for every loaded scene; the found name "newCollider" lets other
         // scripts find it.
-        GameObject colliderc = Instantiate(collider, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-        Collider_Script numC = colliderc.GetComponent<Collider_Script>();
+        GameObject newCollider = Instantiate(collider, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+        Collider_Script colliderScript = newCollider.GetComponent<Collider_Script>();
 
-        numC.ignoreObject = gameObject;
-        colliderc.name = "newCollider";
-	    numC.levelSelect = levelSelect;
-        numC.joystick = joystick;
+        colliderScript.ignoreObject = gameObject;
+        newCollider.name = "newCollider";
+	    colliderScript.levelSelect = levelSelect;
+        colliderScript.joystick = joystick;
 
-        numC.level = choosingLevel;
-        numC.additiveAmount = additiveAmount;
+        colliderScript.level = choosingLevel;
+        colliderScript.additiveAmount = additiveAmount;
 
         // The else branch is reached only when additiveAmount is negative, which none of the
         // terrains above set.
         if(additiveAmount >= 0){
-            numC.horseLevel = choosingLevel;
+            colliderScript.horseLevel = choosingLevel;
         }
         else{
-            numC.horseLevel = 1 + (choosingLevel - additiveAmount);
+            colliderScript.horseLevel = 1 + (choosingLevel - additiveAmount);
         }
 
-        numC.terrainType = terrainType;
+        colliderScript.terrainType = terrainType;
 
 
         // Flags are cleared once passed on so the next scene starts in normal mode unless set
         // again.
         if(survival){
             survival = false;
-            numC.survival = true;
+            colliderScript.survival = true;
         } else if(boss){
             boss = false;
-            numC.boss = true;
-            numC.bossLevel = bossLevel;
+            colliderScript.boss = true;
+            colliderScript.bossLevel = bossLevel;
         }
 	}
 
